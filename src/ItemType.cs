@@ -1,0 +1,8 @@
+/// <summary>
+/// Item types that can be bought.
+/// </summary>
+public enum ItemType
+{
+    Stars,
+    NoAds
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Product pricing models.
+/// </summary>
+public enum ProductType
+{
+    Freemium,
+    Paymium
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of pooled objects.
+/// </summary>
+public enum ReusableObjectType
+{
+    Point
+}
