@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum AnchorType
-{
-	UPPER_LEFT,
-	UPPER_RIGHT,
-	RIGHT,
-	LEFT,
-	HPERCENTAGE
-}
-
 public class Align: MonoBehaviour
 {
 	public AnchorType _anchor;

@@ -73,7 +73,7 @@ public class Ball : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if (GameManager.InGame && GameManager.PopupScript.State == PopupState.OFF)
+		if (GameManager.InGame && GameManager.PopupScript.State == PopupScript.PopupState.Hide)
 		{
 			if (_hitPoint != null)
 			{
@@ -210,5 +210,6 @@ public class Ball : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 		if(GameManager.InTutorial) if(GameManager.TutorialManager != null) if(other.tag == "TutorialLine") GameManager.TutorialManager.HitLine();	
+		if(other.tag == "Star") GameManager.Score.AddStar();
 	}
 }

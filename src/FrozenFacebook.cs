@@ -37,10 +37,12 @@ public class FrozenFacebook
 	#region Public Methods
 	public void PostMessage(string message)
 	{
+		SendMessage(message);
 	}
 	
 	private void SendMessage(string message)
 	{
+		SocialPlugin.Post("Facebook", message, DialogCompletedEvent);
 	}
 
 	public void Like()

@@ -17,11 +17,13 @@ public class FrozenTwitter
 	#region Public Methods
 	public void PostMessage(string message)
 	{
+		SendMessage(message);
 	}
 	
 	
 	private void SendMessage(string message)
 	{
+		SocialPlugin.Post("Twitter", message, delegate{});
 	}
 	
 	public void Follow()

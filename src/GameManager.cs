@@ -2,12 +2,6 @@ using System;
 using FrozenFramework.ReusableObject;
 using UnityEngine;
 using System.Xml.Serialization;
-using FrozenFramework.Utils;
-
-public enum ReusableObjectType
-{
-	Point
-}
 
 public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectType>
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FrozenCollections;
 using System;//Action
 using System.Linq;
 
@@ -120,7 +119,7 @@ public class GameOverScript : MonoBehaviour
 		
 		if(Input.GetKeyUp(KeyCode.Escape) == true)
 		{
-			if (GameManager.PopupScript.State == PopupItemState.NotShowing)
+			if (GameManager.PopupScript.State == PopupScript.PopupState.Hide)
 			{
 				MenuEvent();
 			}
@@ -212,7 +211,7 @@ public class GameOverScript : MonoBehaviour
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			//Ask posting on social networks
-			if(prevBestScore != GameManager.Statistic.BestScore && GameManager.Statistic.BestScore > 200 && GameManager.Statistic.SocialNetworkType != SocialNetworkType.NotSet)
+			if(prevBestScore != GameManager.Statistic.BestScore && GameManager.Statistic.BestScore > 200 && GameManager.Statistic.SocialNetworkType != SocialNetworkType.None)
 			{
 				//Automatic post
 				SocialNetworking(true);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FrozenCollections;
 using System;//Action
 
 public class GamePlayScript : MonoBehaviour

@@ -1,6 +1,4 @@
 using UnityEngine;
-using FrozenCollections;
-using UnityForms;
 
 public class LoadingScript : MonoBehaviour
 {

@@ -1,7 +1,4 @@
 using UnityEngine;
-using FrozenCollections;
-using UnityForms;
-using com.quaralorstudios.trolltrainer0.common;
 
 public class MainScript : MonoBehaviour
 {
@@ -61,7 +58,7 @@ public class MainScript : MonoBehaviour
 	{
 		if(Input.GetKeyUp(KeyCode.Escape) == true) //Botão do android. Fecha a aplicação.
 		{
-			if (GameManager.PopupScript.State == PopupItemState.NotShowing)
+			if (GameManager.PopupScript.State == PopupScript.PopupState.Hide)
 			{
 				Application.Quit();
 			}
@@ -81,7 +78,6 @@ public class MainScript : MonoBehaviour
 				else if(GameManager.Statistic.Country == 0)
 				{
 					GameManager.PM_Menus.BringIn("PickCountry", UIPanelManager.MENU_DIRECTION.NONE);
-					GameObject.Find("PickCountry").transform.FindChild("Script").GetComponent<PickCountryScript>().FillCountries();
 				}
 				
 				ConfigureAdMob();

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using UnityEngine;
-using FrozenFramework.Core;
 
 /// <summary>
 /// Values are fixed integers, not positions, so existing numbers must keep their meaning if stored

@@ -1,8 +1,0 @@
-/// <summary>
-/// Product pricing models.
-/// </summary>
-public enum ProductType
-{
-    Freemium,
-    Paymium
-}
