@@ -233,12 +233,11 @@ namespace UnityEngine
 
     public static class Application
     {
-        static Application()
+        /// <summary>The stand-in device is an Android phone.</summary>
+        public static RuntimePlatform platform
         {
-            platform = RuntimePlatform.Android;
+            get { return RuntimePlatform.Android; }
         }
-
-        public static RuntimePlatform platform { get; set; }
 
         /// <summary>The stand-in device's language.</summary>
         public static SystemLanguage systemLanguage
