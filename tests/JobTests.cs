@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>One test a job of the game, played from the start command.</summary>
@@ -222,13 +223,13 @@ public class JobTests
     }
 
     [Fact]
-    public void RankingsListTheServersPlayersAndCountriesBestFirst()
+    public async Task RankingsListTheServersPlayersAndCountriesBestFirst()
     {
         using (Game game = new Game(Game.Player + "BestScore=1500\nTotalScore=9000\n"))
         using (HttpClient client = new HttpClient())
         {
-            client.GetStringAsync(game.RankingServer + "?id=a&name=ana&country=1001&best=3000&total=4000").Wait();
-            client.GetStringAsync(game.RankingServer + "?id=b&name=bob&country=1057&best=800&total=800").Wait();
+            await client.GetStringAsync(game.RankingServer + "?id=a&name=ana&country=1001&best=3000&total=4000");
+            await client.GetStringAsync(game.RankingServer + "?id=b&name=bob&country=1057&best=800&total=800");
             game.Do("press btn_Rankings", "wait 0.2");
             string countries = game.Show();
             Assert.Contains("lbl_Best: BEST | 1500", countries);

@@ -35,17 +35,12 @@ namespace UnityEngine
         public static GameObject Prefab(Func<GameObject> build)
         {
             buildingAsset = true;
-            try
-            {
-                return build();
-            }
-            finally
-            {
-                buildingAsset = false;
-            }
+            GameObject prefab = build();
+            buildingAsset = false;
+            return prefab;
         }
 
-        /// <summary>The key reads as released during the next frame.</summary>
+        /// <summary>The key reads as released until the frame ends.</summary>
         public static void ReleaseKey(KeyCode key)
         {
             keysUp.Add(key);
