@@ -1,4 +1,7 @@
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -86,6 +89,23 @@ public class RuleTests
         Assert.Equal("Spain", statistic.CountryName);
         Assert.Equal(id, new Statistic().PlayerId);
         File.Delete(file);
+    }
+
+    [Fact]
+    public void RankingsKeepTheirListsWhenTheServerCannotBeReached()
+    {
+        Prefs(string.Empty);
+        TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        closed.Stop();
+        Ranking ranking = new GameObject("Ranking").AddComponent<Ranking>();
+        ranking._url = "http://localhost:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/";
+        ranking.RecordUser.Add(new UserItem { Name = "ANA" });
+        bool called = false;
+        ranking.GetRankings(() => called = true);
+        Engine.Frame(null);
+        Assert.True(called);
+        Assert.Equal("ANA", ranking.RecordUser.Single().Name);
     }
 
     [Fact]
