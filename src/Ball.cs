@@ -189,7 +189,7 @@ public class Ball : MonoBehaviour
 		else if (collision.gameObject.tag == "Floor")
 		{
 			// SPECIAL FLOOR
-			if (Time.realtimeSinceStartup - _resetTime > -.1f)
+			if (Time.realtimeSinceStartup - _resetTime > .1f)
 			{
 				GameManager.FX_BallBounceGrass.PlayFX(collision.impactForceSum.magnitude / 10);
 				// END SPECIAL FLOOR

@@ -349,7 +349,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 		{
 			if (!_inGame)
 			{
-				_waitToPlay = .5f;
+				_waitToPlay = value ? .5f : 0;
 			}
 			if (!value)
 			{

@@ -118,7 +118,7 @@ public class PopupScript : MonoBehaviour
                     {
                         _closedAction();
                     }
-                    if (_queue.Count > 0)
+                    if (_queue.Count > 0 && State == PopupState.Hide)
                     {
                         PopupItem item = _queue.Dequeue();
                         Show(item);

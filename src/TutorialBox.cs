@@ -16,7 +16,7 @@ public class TutorialBox : MonoBehaviour {
         // positions.
         if (GameManager.InTutorial && transform.position.x == 200f && _label.Text != string.Empty) {
             transform.position += 200f * Vector3.left;
-        } else if ((!GameManager.InTutorial && transform.position.x == 0) || _label.Text == string.Empty) {
+        } else if ((!GameManager.InTutorial || _label.Text == string.Empty) && transform.position.x == 0) {
             transform.position += 200f * Vector3.right;
         }
     }

@@ -109,6 +109,50 @@ public class RuleTests
     }
 
     [Fact]
+    public void APopupShownWhenAnotherClosesWaitsItsTurnAndTheCamerasComeBack()
+    {
+        Prefs(string.Empty);
+        Engine.AddScene("Menu", Scenes.Menu);
+        Application.LoadLevel("Menu");
+        Engine.Frame(null);
+        Engine.Frame(null);
+        PopupScript popup = GameManager.PopupScript;
+        popup.EnqueueShow(new PopupItem("A", string.Empty, StringsKeys.Ok, () => { }, () => popup.EnqueueShow(new PopupItem("C", string.Empty, StringsKeys.Ok, () => { }, () => { }))));
+        popup.EnqueueShow(new PopupItem("B", string.Empty, StringsKeys.Ok, () => { }, () => { }));
+        string shown = string.Empty;
+        for (int frame = 0; frame < 600; frame++)
+        {
+            if (popup.State == PopupScript.PopupState.Show)
+            {
+                shown += GameObject.Find("TitleLabel").GetComponent<SpriteText>().Text;
+                popup.CenterClick();
+            }
+            Engine.Frame(null);
+        }
+        Assert.Equal("ACB", shown);
+        Assert.Equal(2, GameManager.UIManager.uiCameras.Length);
+    }
+
+    [Fact]
+    public void TheTutorialBoxComesBackAfterFramesWithAnEmptyLabel()
+    {
+        GameObject box = new GameObject("TutorialBox");
+        SpriteText label = new GameObject("lbl_Tutorial").AddComponent<SpriteText>();
+        label.transform.parent = box.transform;
+        box.AddComponent<TutorialBox>();
+        GameManager.InTutorial = true;
+        for (int frame = 0; frame < 4; frame++)
+        {
+            Engine.Frame(null);
+        }
+        label.Text = "Tap";
+        Engine.Frame(null);
+        Assert.Equal(0, box.transform.position.x);
+        GameManager.InTutorial = false;
+        Object.Destroy(box);
+    }
+
+    [Fact]
     public void TutorialSkipEndsItAtOnce()
     {
         using (Game game = new Game("Name=ZICO\nCountry=1005\n"))
