@@ -353,7 +353,7 @@ public class GameOverScript : MonoBehaviour
 								GameManager.FrozenTwitter.Follow();
 							};
 							
-							string content = string.Format(Strings.Get(StringsKeys.FollowContent), 5000);
+							string content = string.Format(Strings.Get(StringsKeys.FollowContent), Constants.FollowPrize);
 
 							GameManager.PopupScript.EnqueueShow(new PopupItem(Strings.Get(StringsKeys.FollowTitle), content, StringsKeys.No, delegate{}, StringsKeys.Yes, yes, delegate{}));
 							GameManager.LogEvent("LevelClear", "Twitter", "Show");
@@ -372,13 +372,13 @@ public class GameOverScript : MonoBehaviour
 									GameManager.LogEvent("LevelClear", "Facebook", "Try");
 									PlayerPrefs.SetInt(PlayerPrefsKeys.IsLikingQuaraLorStudios.ToString(), 1);
 									PlayerPrefs.Save();
-									// The 5000 bonus goes into TotalScore, so the XP bar animates
+									// The like prize goes into TotalScore, so the XP bar animates
 									// it on the next game-over.
-									GameManager.Statistic.TotalScore += 5000;
+									GameManager.Statistic.TotalScore += Constants.LikePrize;
 									GameManager.FrozenFacebook.Like();
 								};
 								
-								string content = string.Format(Strings.Get(StringsKeys.LikeContent), 5000);
+								string content = string.Format(Strings.Get(StringsKeys.LikeContent), Constants.LikePrize);
 
 								GameManager.PopupScript.EnqueueShow(new PopupItem(Strings.Get(StringsKeys.LikeTitle), content, StringsKeys.No, delegate{}, StringsKeys.Yes, yes, delegate{}));
 								GameManager.LogEvent("LevelClear", "Facebook", "Show");
