@@ -102,7 +102,7 @@ public class Ball : MonoBehaviour
 				rigidbody.AddForce(bonusPoint, ForceMode.Impulse);
 				GameManager.Score.AddBallHit();
 				Point point = (Point)GameManager.ReusableObjectsFactory.RiseReusableObject(ReusableObjectType.Point);
-				point.Reset((int)GameManager.Score.BallHit, (Vector3)_hitPoint, cannonNormal);
+				point.Reset(GameManager.Score.BallHit, (Vector3)_hitPoint, cannonNormal);
 				point.Activate();
 				GameManager.IsPlaying = true;
 				_resetTime = Time.realtimeSinceStartup;
@@ -129,7 +129,7 @@ public class Ball : MonoBehaviour
 							
 							GameManager.Score.AddBallHit();
 							Point point = (Point)GameManager.ReusableObjectsFactory.RiseReusableObject(ReusableObjectType.Point);
-							point.Reset((int)GameManager.Score.BallHit, transform.position, direction);
+							point.Reset(GameManager.Score.BallHit, transform.position, direction);
 							point.Activate();
 							GameManager.IsPlaying = true;
 							_resetTime = Time.realtimeSinceStartup;
@@ -171,7 +171,7 @@ public class Ball : MonoBehaviour
 			if (GameObject.Find("Arrow").GetComponent<Arrow>().LeftCollision())
 			{
 				Point point = (Point)GameManager.ReusableObjectsFactory.RiseReusableObject(ReusableObjectType.Point);
-				point.Reset((int)GameManager.Score.WallHit, collision.contacts[0].point, collision.impactForceSum.normalized);
+				point.Reset(GameManager.Score.WallHit, collision.contacts[0].point, collision.impactForceSum.normalized);
 				point.Activate();
 			}
 		}
@@ -181,7 +181,7 @@ public class Ball : MonoBehaviour
 			if (GameObject.Find("Arrow").GetComponent<Arrow>().RightCollision())
 			{
 				Point point = (Point)GameManager.ReusableObjectsFactory.RiseReusableObject(ReusableObjectType.Point);
-				point.Reset((int)GameManager.Score.WallHit, collision.contacts[0].point, collision.impactForceSum.normalized);
+				point.Reset(GameManager.Score.WallHit, collision.contacts[0].point, collision.impactForceSum.normalized);
 				point.Activate();
 			}
 		}

@@ -97,7 +97,7 @@ public class GameOverScript : MonoBehaviour
 		// guarantees.
 		if (_lastXP < GameManager.Statistic.Level.NextLevelXP &&_lastXP < GameManager.Statistic.TotalScore)
 		{
-			_xp.Value = (float)(_lastXP - GameManager.Statistic.Level.CurrentLevelXP) / (float)(GameManager.Statistic.Level.NextLevelXP - GameManager.Statistic.Level.CurrentLevelXP);
+			_xp.Value = (float)(_lastXP - GameManager.Statistic.Level.CurrentLevelXP) / (GameManager.Statistic.Level.NextLevelXP - GameManager.Statistic.Level.CurrentLevelXP);
 		}
 		else if (_lastXP >= GameManager.Statistic.Level.NextLevelXP)
 		{
@@ -110,7 +110,7 @@ public class GameOverScript : MonoBehaviour
 		}
 		else if (_lastXP == GameManager.Statistic.TotalScore)
 		{
-			_xp.Value = (float)(_lastXP - GameManager.Statistic.Level.CurrentLevelXP) / (float)(GameManager.Statistic.Level.NextLevelXP - GameManager.Statistic.Level.CurrentLevelXP);
+			_xp.Value = (float)(_lastXP - GameManager.Statistic.Level.CurrentLevelXP) / (GameManager.Statistic.Level.NextLevelXP - GameManager.Statistic.Level.CurrentLevelXP);
 			// Storing TotalScore as LastXP means the next game-over animates only the points
 			// earned after this one.
 			GameManager.Statistic.Level.RefreshLastXP(GameManager.Statistic.TotalScore);
@@ -173,7 +173,7 @@ public class GameOverScript : MonoBehaviour
 		
 		// Titles by score band: under 200, 500, 1000, 5000, 10000, 70000, then the top title for
 		// 70000 and above.
-		float points = (float)GameManager.Score.Points;
+		float points = GameManager.Score.Points;
 		if(points < 200)
 		{
 			_title.Text = Strings.Get(StringsKeys.Nice01);
