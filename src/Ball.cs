@@ -116,7 +116,6 @@ public class Ball : MonoBehaviour
 				
 				if (direction.y > 0)
 				{
-					Ray ray = new Ray((Vector3)_startDrag, direction);
 					RaycastHit hit;
 					float strenght = 10f;
 					if (Physics.Linecast((Vector3)_startDrag, (Vector3)_endDrag, out hit))

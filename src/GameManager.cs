@@ -380,10 +380,9 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 
 	void Update()
 	{
-		float deltaTime = Time.deltaTime;
 		if (_waitToPlay > 0)
 		{
-			_waitToPlay -= deltaTime;
+			_waitToPlay -= Time.deltaTime;
 			if (_waitToPlay <= 0)
 			{
 				_inGame = true;

@@ -308,8 +308,7 @@ public class GameOverScript : MonoBehaviour
 		// PlayedTimes 6 gives slot 1. Slots 0 and 7, and -1 from a remainder of 0, show nothing.
 		if(GameManager.Statistic.PlayedTimes % 3 == 0)
 		{
-			int tmp = (GameManager.Statistic.PlayedTimes / 3) % 8;
-			switch(tmp-1)
+			switch((GameManager.Statistic.PlayedTimes / 3) % 8 - 1)
 			{
 				case 0:
 					break;
