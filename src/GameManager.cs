@@ -125,17 +125,17 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 	}
 	#endregion
 	
-	private static UIManager _uIManager;
+	private static UIManager _uiManager;
 
 	public static UIManager UIManager
 	{
 		get
 		{
-			if (_uIManager == null)
+			if (_uiManager == null)
 			{
-				_uIManager = GameObject.Find("UIManager").GetComponent<UIManager>();
+				_uiManager = GameObject.Find("UIManager").GetComponent<UIManager>();
 			}
-			return _uIManager;
+			return _uiManager;
 		}
 	}
 	
